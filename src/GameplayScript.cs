@@ -210,9 +210,10 @@ public class GameplayScript : MonoBehaviour {
 
     public void RespawnVideo()
     {
-        // Hides the fail dialog and restores the buttons and music before asking the respawn
-        // script to play its video.
+        // Hides the fail dialog, lets the game be won or lost again and restores the buttons and
+        // music before asking the respawn script to play its video.
         GameFailDialog.SetActive(false);
+        isGameComplete = false;
         ShowGameButtons();
         FindObjectOfType<RespawningCarScript>().VideoButtonClicked();
 		GameObject.Find ("GPSound").GetComponent<AudioSource> ().Play ();

@@ -69,6 +69,7 @@ public class LevelTests
     {
         Ok();
         Gameplay.ShowGameOver();
+        LevelScene.Enter(Bus, scene.Finish);
         Assert.False(scene.PauseButton.activeSelf);
         Assert.True(scene.FailImg.activeSelf);
         Engine.Frame(1.5f);
@@ -81,12 +82,14 @@ public class LevelTests
         Assert.False(scene.WaitImg.activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.False(scene.MainCamera.GetComponent<VehicleCameraController>().enabled);
+        Assert.False(scene.Particles.activeSelf);
     }
 
     [Fact]
     public void FinishRewardsUnlocksAndShowsCompleteDialog()
     {
         Ok();
+        LevelScene.Enter(Bus, scene.Finish);
         LevelScene.Enter(Bus, scene.Finish);
         Assert.False(scene.MainCamera.GetComponent<VehicleCameraController>().enabled);
         Assert.True(scene.Particles.activeSelf);
@@ -295,6 +298,8 @@ public class LevelTests
         Assert.True(camera.enabled);
         Assert.Same(Bus.transform, camera.target);
         Assert.True(Playing("GPSound"));
+        LevelScene.Enter(Bus, scene.Finish);
+        Assert.True(scene.Particles.activeSelf);
     }
 
     [Fact]
