@@ -89,6 +89,7 @@ public class RespawningCarScript : MonoBehaviour
             // result.
             MyVehicleManager.SelectedVehicle.gameObject.transform.position = positionCheckPoint;
             MyVehicleManager.SelectedVehicle.gameObject.transform.rotation = rotationCheckPoint;
+            MyVehicleManager.SelectedVehicle.GetComponent<VehicleAudio>().enabled = true;
             FindObjectOfType<VehicleCameraController>().enabled = true;
             FindObjectOfType<VehicleCameraController>().target = MyVehicleManager.SelectedVehicle.gameObject.transform;
         }

@@ -298,6 +298,7 @@ public class LevelTests
         Assert.True(camera.enabled);
         Assert.Same(Bus.transform, camera.target);
         Assert.True(Playing("GPSound"));
+        Assert.True(Bus.GetComponent<VehicleAudio>().enabled);
         LevelScene.Enter(Bus, scene.Finish);
         Assert.True(scene.Particles.activeSelf);
     }
