@@ -77,9 +77,10 @@ public class RespawningCarScript : MonoBehaviour
 
     public void VideoButtonClicked()
     {
-        // Runs before the ad check, so the fail flag and time scale reset whether or not the video
+        // Runs before the ad check, so the fail flags and time scale reset whether or not the video
         // shows.
         isFail = false;
+        failScriptCol.isFail = false;
         Time.timeScale = 1f;
         if (Advertisement.IsReady("rewardedVideo"))
         {

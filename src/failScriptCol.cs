@@ -3,8 +3,8 @@ using UnityEngine;
 public class failScriptCol : MonoBehaviour
 {
     /// <summary>
-    /// Separate from RespawningCarScript.isFail. It is reset in Start, so game over is shown at
-    /// most once per scene load.
+    /// Separate from RespawningCarScript.isFail. It is reset in Start and on respawn, so game over
+    /// is shown at most once per failure.
     /// </summary>
     public static bool isFail;
     // Start is called before the first frame update

@@ -315,7 +315,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void FailZoneLosesOncePerLoad()
+    public void FailZoneLosesOnceUntilRespawn()
     {
         Ok();
         LevelScene.Enter(Bus, scene.FailZone);
@@ -323,6 +323,9 @@ public class LevelTests
         Engine.Frame(1.5f);
         LevelScene.Enter(Bus, scene.FailZone);
         Assert.False(scene.FailImg.activeSelf);
+        Gameplay.RespawnVideo();
+        LevelScene.Enter(Bus, scene.FailZone);
+        Assert.True(scene.FailImg.activeSelf);
     }
 
     [Fact]
