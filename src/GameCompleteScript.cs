@@ -25,9 +25,7 @@ public class GameCompleteScript : MonoBehaviour {
 
     public void HomeButtonClicked()
     {
-		GameObject.Find ("buttonclick").GetComponent<AudioSource> (
-
-			).Play ();
+		GameObject.Find ("buttonclick").GetComponent<AudioSource> ().Play ();
         Time.timeScale = 1;
         Application.LoadLevel("MainMenu");
     }
