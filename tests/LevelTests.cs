@@ -7,7 +7,7 @@ using Xunit;
 // The engine stand-in keeps static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/jobs.md, in its order, with the branches that job rests on.
+// One test for each job of the level, with the branches that job rests on.
 public class LevelTests
 {
     readonly LevelScene scene;
